@@ -633,7 +633,7 @@ namespace EasyFlow
                 else
                     s = netz.strassen["-" + strassenid];
                 //Winkelvergleich
-                if ((sProbe.winkel - salt.winkel >= Math.PI / 2 && sProbe.winkel - salt.winkel < Math.PI) || (sProbe.winkel == -Math.PI / 2 && salt.winkel == Math.PI && strassenid.Substring(0, 1) != "-"))
+                if (((sProbe.winkel - salt.winkel >= Math.PI / 2 && sProbe.winkel - salt.winkel < Math.PI) || (sProbe.winkel == -Math.PI / 2 && salt.winkel == Math.PI)) && strassenid.Substring(0, 1) != "-")
                 {
                     // If the opposite direction of the probed street is blocked, traffic from
                     // there is treated as unable to move and gives no priority.

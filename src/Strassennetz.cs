@@ -154,10 +154,8 @@ namespace EasyFlow
                     l = Math.Sqrt(lx * lx + ly * ly);
                     if (l < 0) l = -l; // nur positive Werte
                     LStrasse.laenge = l;
-                    // The angle is negated here, while addFahrbahn(Strasse) stores Math.Atan2
-                    // without a sign, so the two overloads give opposite winkel for the same
-                    // geometry.
-                    LStrasse.winkel = -Math.Atan2(ly, lx);
+                    // The screen angle (y down), as addFahrbahn(Strasse) stores it.
+                    LStrasse.winkel = Math.Atan2(ly, lx);
                 }
             }
         }
@@ -553,9 +551,8 @@ namespace EasyFlow
 
         public bool delKreuzung(string kid)
         {
-            Kreuzung k = net[kid];
-            if (k.strassenid.Count == 0)
-                if (net.ContainsKey(kid))
+            if (net.ContainsKey(kid))
+                if (net[kid].strassenid.Count == 0)
                 {
                     net.Remove(kid);
                     return true;
@@ -595,12 +592,12 @@ namespace EasyFlow
             #endregion
 
             #region Kreuzung anpassen
-            // Throws when the forward ID is missing, even though the check below tests for it.
-            Strasse s = strassen[sid];
-            Kreuzung k = net[s.parentKreuzung];
-            k.strassenid.Remove(sid);
             if (strassen.ContainsKey(sid))
+            {
+                net[strassen[sid].parentKreuzung].strassenid.Remove(sid);
                 strassen.Remove(sid);
+                rs = true;
+            }
             #endregion
 
             #region zurück unsichtbare Fahrzeugen
@@ -619,13 +616,10 @@ namespace EasyFlow
             #endregion
 
             #region Kreuzung anpassen (entferne hier die Strasse)
-            // Throws when no reverse direction exists, for example on single-lane roads. The
-            // result is true only once the reverse direction is removed.
-            s = strassen[sid];
-            k = net[s.parentKreuzung];
-            k.strassenid.Remove(sid);
+            // Single-lane roads have no reverse direction.
             if (strassen.ContainsKey(sid))
             {
+                net[strassen[sid].parentKreuzung].strassenid.Remove(sid);
                 strassen.Remove(sid);
                 rs = true;
             }
