@@ -367,7 +367,7 @@ namespace EasyFlow
 
             // Both the cell beside and the next one ahead on the other lane must be empty before
             // pulling out.
-            if (s.winkel <= Math.PI / 2 && fahrstreifen == 0 && s.zellen[1, zelle] == null && s.zellen[1, zelle + vorzeichen] == null)
+            if (s.winkel <= Math.PI / 2 && s.winkel > -Math.PI / 2 && fahrstreifen == 0 && s.zellen[1, zelle] == null && s.zellen[1, zelle + vorzeichen] == null)
             { //von 4 Uhr bis 10 Uhr
                 //Ergebnis: frei -> links fahren
                 return true;
@@ -449,7 +449,7 @@ namespace EasyFlow
 
             if ((s.winkel > Math.PI / 2 && s.winkel <= Math.PI * 3 / 2) || (s.winkel <= -Math.PI / 2))
             {
-                if (fahrstreifen == 1) fs = 1; else fs = 0;
+                fs = 1;
             }
 
             // Scans from the farthest cell back towards the vehicle and needs minfrei consecutive
@@ -630,8 +630,8 @@ namespace EasyFlow
 
                 if (strassenid.Substring(0, 1) == "-")
                     s = netz.strassen[strassenid.Substring(1)];
-                else
-                    s = netz.strassen["-" + strassenid];
+                else if (!netz.strassen.TryGetValue("-" + strassenid, out s))
+                    continue; // Einbahnstrasse: von ihr kommt niemand an die Kreuzung
                 //Winkelvergleich
                 if (((sProbe.winkel - salt.winkel >= Math.PI / 2 && sProbe.winkel - salt.winkel < Math.PI) || (sProbe.winkel == -Math.PI / 2 && salt.winkel == Math.PI)) && strassenid.Substring(0, 1) != "-")
                 {
@@ -673,8 +673,8 @@ namespace EasyFlow
 
                 if (strassenid.Substring(0, 1) == "-")
                     s = netz.strassen[strassenid.Substring(1)];
-                else
-                    s = netz.strassen["-" + strassenid];
+                else if (!netz.strassen.TryGetValue("-" + strassenid, out s))
+                    continue; // Einbahnstrasse: von ihr kommt niemand an die Kreuzung
                 //Winkelvergleich, um nur parallel verlaufende Strassen zu erfassen
                 if (sProbe.winkel == salt.winkel && strassenid.Substring(0, 1) != "-")
                 {

@@ -17,6 +17,7 @@ namespace EasyFlow
         public Dictionary<string, Baustelle> baustellen;
         public Dictionary<string, Regelung> regelungen;
         private string _ID;
+        private static Random zufall = new Random();
 
         public string ID
         {
@@ -287,9 +288,8 @@ namespace EasyFlow
                 int n = k.strassenid.Count;
                 if (n > 0)
                 {
-                    // A new time-seeded Random is made on every call. Calls in the same clock tick
-                    // can get the same sequence.
-                    Random rd = new Random((int)DateTime.Now.Ticks);
+                    // One Random for all calls, so calls in the same clock tick draw different roads.
+                    Random rd = zufall;
                     if (n > 2)
                     {
                         // Redraws until the road differs from the current one in either direction,

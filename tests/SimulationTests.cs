@@ -90,6 +90,15 @@ namespace EasyFlow.Tests
             Assert.Equal(0, f.fahrstreifen);
             Assert.Equal(6, f.zelle);
             Assert.Equal("B1", netz.strassen["S1"].zellen[0, 4]);
+
+            // Westwards the normal lane is lane 1; roadwork further on the overtaking lane does not stop the return.
+            laden("Kreuzung;K1;10;0", "Kreuzung;K2;110;0", "Strasse;S1;K1;K2;2",
+                  "Route;R1;Static;K2;K1;K1", "Baustelle;B1;-S1;5;1", "Baustelle;B2;-S1;2;0");
+            f = einsetzen("R1");
+
+            schritte(6);
+            Assert.Equal(1, f.fahrstreifen);
+            Assert.Equal(3, f.zelle);
         }
 
         [Fact]
@@ -140,8 +149,9 @@ namespace EasyFlow.Tests
         public void Fahrzeug_laesst_dem_von_rechts_kommenden_die_Vorfahrt()
         {
             // A crossing without a light; the one from the north has the one from the west on its right.
-            laden("Kreuzung;K0;60;60", "Kreuzung;KW;10;60", "Kreuzung;KN;60;10", "Kreuzung;KE;110;60", "Kreuzung;KS;60;110",
-                  "Strasse;SW;KW;K0;2", "Strasse;SN;KN;K0;2", "Strasse;SE;K0;KE;2", "Strasse;SS;K0;KS;2",
+            // A one-way street also leaves it; no one comes from there.
+            laden("Kreuzung;K0;60;60", "Kreuzung;KW;10;60", "Kreuzung;KN;60;10", "Kreuzung;KE;110;60", "Kreuzung;KS;60;110", "Kreuzung;KO;110;10",
+                  "Strasse;SW;KW;K0;2", "Strasse;SN;KN;K0;2", "Strasse;SE;K0;KE;2", "Strasse;SS;K0;KS;2", "Strasse;SO;K0;KO;1",
                   "Route;RN;Static;KN;KS;K0;KS", "Route;RW;Static;KW;KE;K0;KE");
             Fahrzeug nord = einsetzen("RN");
             Fahrzeug west = einsetzen("RW");
