@@ -3,11 +3,7 @@
 namespace EasyFlow
 {
     using System;
-    using System.CodeDom.Compiler;
     using System.Drawing;
-    using System.Resources;
-    using System.Runtime.CompilerServices;
-    using System.Windows.Forms;
 
     /// <summary>
     ///Basisklasse für Verkehrsteilnehmer.
@@ -15,7 +11,7 @@ namespace EasyFlow
     ///Dies geschieht mit Hilfe der Route-Klasse.
     ///Verkehrsteilnehmer sind: PKW, LKW, Busse
     /// </summary>
-    public class Fahrzeug : EasyFlow.Strassennetz
+    public class Fahrzeug : Strassennetz
     {
         /// <summary>
         /// die Fahrzeug-ID
@@ -24,7 +20,7 @@ namespace EasyFlow
         /// <summary>
         /// die Anzeigefarbe
         /// </summary>
-        public System.Drawing.Brush farbe;
+        public Brush farbe;
 
         /// <summary>
         /// der Fahrzeugtyp
@@ -128,7 +124,7 @@ namespace EasyFlow
         /// <summary>
         /// Das Fahrzeug wird an seinen Startpunkt gesetzt.
         /// Die Route muss:
-        /// 0.
+        /// a.
         /// Route setzen
         /// b.
         /// Startkreuzung setzen
@@ -270,8 +266,6 @@ namespace EasyFlow
         /// <param name="s"></param>
         public void fahrstreifen_setzen(Strasse s, int fahrspur)
         {
-            double grad = s.winkel * 180 / Math.PI;
-
             this.fahrstreifen = fahrspur;
             if ((s.winkel > Math.PI / 2 && s.winkel <= Math.PI * 3 / 2) || (s.winkel <= -Math.PI / 2))
             {
@@ -339,7 +333,6 @@ namespace EasyFlow
         public string kreuzungsausfahrt_frei(Strasse s)
         {
             int fs;
-            double grad = s.winkel * 180 / Math.PI;
             fs = 0;
             // The exit cell is on lane 1 for leftward streets because lanes are mirrored there.
             if (s.winkel > Math.PI / 2 && s.winkel <= Math.PI * 3 / 2 || (s.winkel <= -Math.PI / 2))
@@ -617,15 +610,13 @@ namespace EasyFlow
         private bool vorrang_rechtskommender(Strassennetz netz, Kreuzung k, Strasse salt)
         {
             Strasse s;
-            string strassenid;
             Strasse sProbe;
             // Junctions with fewer than three streets have no crossing traffic, so no one has
             // priority.
             if (k.strassenid.Count < 3)
                 return false;
-            foreach (string temp in k.strassenid)
+            foreach (string strassenid in k.strassenid)
             {
-                strassenid = temp;
                 sProbe = netz.strassen[strassenid];
 
                 if (strassenid.Substring(0, 1) == "-")
@@ -661,14 +652,12 @@ namespace EasyFlow
         private bool vorrang_gegenverkehr(Strassennetz netz, Kreuzung k, Strasse salt)
         {
             Strasse s;
-            string strassenid;
             Strasse sProbe;
             // Fewer than three streets means no oncoming traffic to yield to.
             if (k.strassenid.Count < 3)
                 return false;
-            foreach (string temp in k.strassenid)
+            foreach (string strassenid in k.strassenid)
             {
-                strassenid = temp;
                 sProbe = netz.strassen[strassenid];
 
                 if (strassenid.Substring(0, 1) == "-")
