@@ -17,6 +17,7 @@ namespace EasyFlow
         public Dictionary<string, Baustelle> baustellen;
         public Dictionary<string, Regelung> regelungen;
         private string _ID;
+        // One Random for all calls, so calls in the same clock tick draw different roads.
         private static Random zufall = new Random();
 
         public string ID
@@ -63,8 +64,7 @@ namespace EasyFlow
         /// <returns></returns>
         public string getNachbarKreuzung(string kid)
         {
-            Kreuzung lkreuzung = new Kreuzung();
-            Strasse lstrasse = new Strasse();
+            Strasse lstrasse;
             // Only roads leaving kid are listed here, so the first one whose parent is kid is
             // returned. The result is "" when the junction has no outgoing road.
             foreach(string sid in net[kid].strassenid)
@@ -91,15 +91,15 @@ namespace EasyFlow
             return l;
         }
 
-        public double suche_NachbarKreuzung_laenge(string parentKreuzung, string neigborKreuzung)
+        public double suche_NachbarKreuzung_laenge(string parentKreuzung, string neighborKreuzung)
         {
-            if (net.ContainsKey(parentKreuzung) && net.ContainsKey(neigborKreuzung))
+            if (net.ContainsKey(parentKreuzung) && net.ContainsKey(neighborKreuzung))
             {
                 foreach (string sid in strassen.Keys)
                 {
                     // Only matches the given direction; the reverse road is not found from swapped
                     // arguments. Returns 0 when either junction or the road is unknown.
-                    if (parentKreuzung == strassen[sid].parentKreuzung && neigborKreuzung == strassen[sid].neighborKreuzung)
+                    if (parentKreuzung == strassen[sid].parentKreuzung && neighborKreuzung == strassen[sid].neighborKreuzung)
                     {
                         return strassen[sid].laenge;
                     }
@@ -116,15 +116,10 @@ namespace EasyFlow
         /// <param name="neighborKreuzung"></param>
         public void addStrasse(string sid, string parentKreuzung, string neighborKreuzung)
         {
-            string tkreuzung;
             addFahrbahn(sid, parentKreuzung, neighborKreuzung);
             // The reverse lane reuses the ID with a leading "-", for example "7" and "-7".
             // delStrasse relies on this to remove both directions.
-            sid = "-" + sid; // negative für die andere ID
-            tkreuzung = neighborKreuzung;
-            neighborKreuzung = parentKreuzung;
-            parentKreuzung = tkreuzung;
-            addFahrbahn(sid, parentKreuzung, neighborKreuzung);
+            addFahrbahn("-" + sid, neighborKreuzung, parentKreuzung); // negative für die andere ID
         }
 
         /// <summary>
@@ -167,8 +162,7 @@ namespace EasyFlow
             // A reverse direction is created only for roads with more than one lane.
             if (s.fahrstreifen > 1)
             {
-                Strasse st2 = new Strasse();
-                st2 = s.Clone();
+                Strasse st2 = s.Clone();
                 st2.ID = "-" + s.ID;
                 st2.parentKreuzung = s.neighborKreuzung;
                 st2.neighborKreuzung = s.parentKreuzung;
@@ -260,15 +254,11 @@ namespace EasyFlow
             string s1 = null;
             string s2;
             Kreuzung k;
-            Route route;
             Route.rtype rt = Route.rtype.Static;
 
             // Prüfen wd Route im Fahrzeug bekannt ist und holen (falls bekannt)
             if (f.route != null && f.route != "")
-            {
-                route = routen[f.route];
-                rt = route.type;
-            }
+                rt = routen[f.route].type;
 
             if (f.route != null && f.route != "" && rt != Route.rtype.Random)
             {
@@ -288,8 +278,6 @@ namespace EasyFlow
                 int n = k.strassenid.Count;
                 if (n > 0)
                 {
-                    // One Random for all calls, so calls in the same clock tick draw different roads.
-                    Random rd = zufall;
                     if (n > 2)
                     {
                         // Redraws until the road differs from the current one in either direction,
@@ -297,7 +285,7 @@ namespace EasyFlow
                         // f.strasse for this to loop forever.
                         do
                         {
-                            int nr = rd.Next(0, n); // n ist exklusiv # 0 .. n-1
+                            int nr = zufall.Next(0, n); // n ist exklusiv # 0 .. n-1
                             s1 = k.strassenid[nr];
                         }
                         while (s1.Replace("-", "") == f.strasse.Replace("-", ""));
@@ -305,7 +293,7 @@ namespace EasyFlow
                     else
                     {
                          // die kreuzung hat eine sackgasse "kurve"
-                        int nr = rd.Next(0, n); // n ist exklusiv # 0 .. n-1
+                        int nr = zufall.Next(0, n); // n ist exklusiv # 0 .. n-1
                         s1 = k.strassenid[nr];
                         // With one or two roads, choosing the current road again becomes a U-turn
                         // onto the opposite direction, by adding or removing the "-" prefix.
@@ -406,7 +394,6 @@ namespace EasyFlow
             {
                 if (f.strasse == null)
                 {
-                    r = new Route();
                     // A vehicle without a road must carry a valid route ID, or this lookup throws.
                     r = routen[f.route];
                     if (r.type == Route.rtype.Static)
@@ -421,7 +408,6 @@ namespace EasyFlow
                         s = strassen[sid];
                         f.position = k.position;
                         f.fahrstreifen_setzen(s, 0);
-                        s = strassen[sid];
                         // Claims the start cell in the shared grid, which is how other vehicles
                         // see that it is occupied.
                         s.zellen[f.fahrstreifen, f.zelle] = f.ID;
