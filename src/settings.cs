@@ -28,12 +28,12 @@ namespace EasyFlow
         /// <summary>
         /// Globale Pinselfarben für Strasse, Hintergrund und Fahrzeuge
         /// </summary>
-        public static System.Drawing.Brush farbe_Strasse = Brushes.Gray,farbe_Hintergrund = Brushes.LimeGreen,farbe_pkw = Brushes.White,farbe_bus = Brushes.Blue,farbe_lkw = Brushes.Red;
+        public static Brush farbe_Strasse = Brushes.Gray,farbe_Hintergrund = Brushes.LimeGreen,farbe_pkw = Brushes.White,farbe_bus = Brushes.Blue,farbe_lkw = Brushes.Red;
         
         /// <summary>
         /// Die Farbe der Bodenmarkierung: über- bzw. unterschreitbar.
         /// </summary>
-        public static System.Drawing.Color farbe_Bodenmarkierung = Color.White;
+        public static Color farbe_Bodenmarkierung = Color.White;
 
         // Relative Fahrzeugtypen
 
