@@ -27,10 +27,6 @@ namespace EasyFlow
         /// </summary>
         public enum ftype
         {
-            /// <summary>
-            /// Values are matched by name only in this code; Train and Schiff have no colour or
-            /// preset in the constructor, so a caller must set them.
-            /// </summary>
             PKW,
             LKW,
             Bus,

@@ -8,8 +8,8 @@ namespace EasyFlow
     /// </summary>
     public class Kreuzung:Strassennetz
     {
-        // Contains IDs of driveways
         public string name;
+        // Contains IDs of driveways
         public List<string> strassenid;
         public Point position;
 

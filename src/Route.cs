@@ -11,14 +11,11 @@ namespace EasyFlow
         #region Declarations
 
         /// <summary>
-        /// Routentypen: einfache Angaben für automatische Routen
+        /// Routentypen: einfache Angaben für automatische Routen.
+        /// Random fährt ab der ersten Kreuzung zufällig bis zum Ende, die anderen folgen den Kreuzungen.
         /// </summary>
         public enum rtype
         {
-            /// <summary>
-            /// Only Static is assigned in the code shown; the other types are stored but not acted
-            /// on here.
-            /// </summary>
             Fastest,
             Shortest,
             Static,
